@@ -7,6 +7,7 @@ using System.Collections;
 public class DownloadManager : MonoBehaviour
 {
     public HUDManager hud;
+    public string audioURL = "https://audio.studiopelangi.example/hafalan/alghamidi/";
 
     private int ayatTobeDownloaded;
     private int downloadedAyat;
@@ -67,7 +68,7 @@ public class DownloadManager : MonoBehaviour
         for (int i = 0; i < ayatTobeDownloaded; i++)
         {
             string ayatID = (i + 1).ToString("D3");
-            string sourceURL = "https://audio.studiopelangi.example/hafalan/alghamidi/" + suratFileID + ayatID + ".ogg";
+            string sourceURL = audioURL + suratFileID + ayatID + ".ogg";
 
             string fileName = Path.GetFileName(sourceURL);
 

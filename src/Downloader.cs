@@ -10,6 +10,7 @@ using UnityEngine.UI;
 public class Downloader : MonoBehaviour
 {
     public Text debugT;
+    public string audioURL = "https://audio.studiopelangi.example/hafalan/alghamidi/";
 
     private int downloadedAyat;
     private int ayatTobeDownloaded;
@@ -27,7 +28,7 @@ public class Downloader : MonoBehaviour
         FileDownloader fileDownloader = new FileDownloader();
         for (int i = 0; i < 3; i++)
         {
-            sourceURL = "https://audio.studiopelangi.example/hafalan/alghamidi/00200" + (i + 1) + ".mp3";
+            sourceURL = audioURL + "00200" + (i + 1) + ".mp3";
             print(sourceURL);
 
             string fileName = Path.GetFileName(sourceURL);
@@ -155,7 +156,7 @@ public class Downloader : MonoBehaviour
         for (int i = 0; i < ayatTobeDownloaded; i++)
         {
             string ayatID = (i + 1).ToString("D3");
-            string sourceURL = "https://audio.studiopelangi.example/hafalan/alghamidi/" + suratIDF + ayatID + ".ogg";
+            string sourceURL = audioURL + suratIDF + ayatID + ".ogg";
             print(sourceURL);
 
             string fileName = Path.GetFileName(sourceURL);

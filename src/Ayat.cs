@@ -1,0 +1,5 @@
+public class Ayat
+{
+    public string arab;
+    public string latin;
+}

@@ -1,0 +1,6 @@
+public class GameData
+{
+    public SuratData[] suratDatas;
+    public int playingCount;
+    public bool skipReminder;
+}

@@ -1,0 +1,4 @@
+public class SuratData
+{
+    public int star;
+}

@@ -1,0 +1,5 @@
+public class SuratName
+{
+    public string name;
+    public string filename;
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.UI: components hold what they show.
+namespace UnityEngine.UI;
+
+public class Image : MonoBehaviour
+{
+    public Color color = new(1, 1, 1, 1);
+    public float fillAmount = 1;
+}
+
+public class Text : MonoBehaviour { public string text; }
+
+public class Button : MonoBehaviour
+{
+    public bool interactable = true;
+    public Events.UnityEvent onClick = new();
+}
+
+public class Toggle : MonoBehaviour { public bool isOn; }
