@@ -15,9 +15,8 @@ public static class Program
 
     public static void Main (string[] args)
     {
-        string data = Path.GetFullPath(Environment.GetEnvironmentVariable("DATA_DIR") ?? "data");
-        Application.persistentDataPath = data;
-        Application.temporaryCachePath = Directory.CreateDirectory(data + "/cache").FullName;
+        string data = Application.persistentDataPath = Environment.GetEnvironmentVariable("DATA_DIR") ?? "data";
+        Directory.CreateDirectory(Application.temporaryCachePath = data + "/cache");
         Application.streamingAssetsPath = AppContext.BaseDirectory + "StreamingAssets";
         Scenes.Register();
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Main Menu");
@@ -53,7 +52,7 @@ public static class Program
             Image image => (image.enabled ? "" : " off") + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00") : "") + Alpha(image.color.a),
             CanvasRenderer renderer => Alpha(renderer.GetAlpha()),
             Toggle toggle => toggle.isOn ? " [x]" : " [ ]",
-            Animator animator => " (" + animator.state + ")",
+            Animator animator when animator.state != null => " (" + animator.state + ")",
             SpriteRenderer => " x " + go.transform.position.x.ToString("0.00"),
             Button => " [button]",
             _ => ""

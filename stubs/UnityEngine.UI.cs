@@ -3,8 +3,9 @@ namespace UnityEngine.UI;
 
 public class Image : MonoBehaviour
 {
+    float fill = 1;
     public Color color = new(1, 1, 1, 1);
-    public float fillAmount = 1;
+    public float fillAmount { get => fill; set => fill = System.Math.Clamp(value, 0, 1); }
 }
 
 public class Text : MonoBehaviour { public string text; }

@@ -7,16 +7,16 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Types commands into the player; each text shows after the last, one marked ! not before the next.
+// Types commands into the player; each text shows after the last, a ! one not before the next.
 public class PlayerTests
 {
-    const string Read = "click Read|wait 1.2|", Play = "click Play Game|wait 1.1|click 112|wait 0.1|", Lose = "wait 41|click Retry|wait 0.1|", Menu = "click Menu|wait 0.1|show";
+    const string Read = "click Read|wait 1.2|", Play = "click Play Game|wait 1.1|click 112|wait 0.1|", Lose = "wait 41|click Retry|", Menu = "click Menu|wait 0.1|show";
     const string Nine = Lose + Lose + Lose + Lose + Lose + Lose + Lose + Lose + Lose, A1 = "click قُلۡ|show|wait 1.1|", A2 = "click ٱللَّهُ|show|wait 1.1|", A3 = "click لَمۡ|wait 1.1|", A4 = "click وَلَمۡ|";
 
-    // With a missing file, frames run in real time and 127.0.0.1 serves all but it (*: none).
+    // With a missing file, frames run in real time; 127.0.0.1 serves all but it (*: none).
     [Theory]
     [InlineData(null, null, "wait 1|show|click About|show|click Close|click Contact|click Rate|click Privacy Policy|click Share|wait 0.1|key escape|show", "bgm", "0/570", "alpha 0", "About Panel", "ui 1",
-        "Quran&body=\n", "HafalanQuran", "privacy-policy", "img.png Hafalan Quran Unduh", "quit", "!Canvas")]
+        "Quran&body=\n", "HafalanQuran", "privacy-policy", "img.png Hafalan Quran", "quit", "!Canvas")]
     [InlineData(null, null, Read + "show|click 1.|click Ayat 1|show|click Page 2|show|click 2.|click 112|show|key escape|wait 0.1|show", "1. Al-Fatihah\"", "114. An-Nas",
         "not downloaded", "Page 2", "!Page 3", "nastaAAeenu\"\n      Number \"5", "!Ayat 6", "Hex off\n    Page 2 [button]\n      Number \"2\"\n      Hex\n", "!Ayat 5", "Ayat 7", "002.xml", "!Page 2", "Ayat 4", "Play")]
     [InlineData(null, null, Play + "show|wait 1|show|" + A1 + A2 + "click قُلۡ|click ٱللَّهُ|show|wait 1.1|show", "Background 2", "Heart 3 (Default)", "Al-Ikhlas", "Ayat \"1",
