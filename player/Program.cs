@@ -1,4 +1,4 @@
-// The Unity player's part: 30 frames a second, and typed commands.
+// The Unity player's part: 30 frames a second, typed commands.
 using System;
 using System.Globalization;
 using System.IO;
@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static int frameMilliseconds = 1000 / 30;
+    public static int frameMilliseconds = 33;
 
     public static void Main (string[] args)
     {

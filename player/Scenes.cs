@@ -1,4 +1,4 @@
-// The scenes as their scene files would build them; art and sounds are blank.
+// The scenes as their files would build them; art and sounds are blank.
 using System.Linq;
 using RTLTMPro;
 using TMPro;
@@ -9,13 +9,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static void Register ()
-    {
-        SceneManager.scenes["Main Menu"] = MainMenu;
-        SceneManager.scenes["Surat Selection"] = SuratSelection;
-        SceneManager.scenes["Game"] = Game;
-        SceneManager.scenes["Downloader"] = DownloadTest;
-    }
+    public static void Register () => SceneManager.scenes = new() { ["Main Menu"] = MainMenu, ["Surat Selection"] = SuratSelection, ["Game"] = Game, ["Downloader"] = DownloadTest };
 
     static GameObject Make (string name, Transform parent = null, bool active = true)
     {
@@ -158,7 +152,6 @@ public static class Scenes
         hud.bleed = Add<Image>("Bleed", canvas);
         hud.bleed.color = new Color(1, 0, 0, 0);
         hud.playAudioButton = AddButton("Play Audio", canvas, quiz.PlayAudio);
-        hud.playAudioButton.SetActive(false);
         hud.audioButton = AddButton("Audio", canvas, quiz.PlayAudio);
         hud.timerBarImg = Add<Image>("Timer", canvas);
         hud.starsAnim = Many<Animator>("Star", 5, canvas);

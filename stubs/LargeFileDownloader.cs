@@ -1,5 +1,4 @@
 // Stand-in for Large File Downloader: one file at a time.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -9,20 +8,16 @@ namespace LargeFileDownloader;
 
 public enum DownloadStatus { Downloading, Success, Error }
 
-public class DownloadEvent
-{
-    public DownloadStatus status;
-    public string error;
-}
+public record DownloadEvent (DownloadStatus status, string error);
 
 public class FileDownloader
 {
-    public static event Action<DownloadEvent> onComplete;
+    public static event System.Action<DownloadEvent> onComplete;
     static Sender sender;
 
     public void DownloadInQueue (string url, string path)
     {
-        if (sender == null) UnityEngine.Object.DontDestroyOnLoad((sender = new GameObject("FileDownloader").AddComponent<Sender>()).gameObject);
+        if (sender == null) Object.DontDestroyOnLoad((sender = new GameObject("FileDownloader").AddComponent<Sender>()).gameObject);
         Directory.CreateDirectory(Path.GetDirectoryName(path));
         sender.requests.Enqueue(new UnityWebRequest(url) { downloadHandler = new DownloadHandlerFile(path) });
     }
@@ -36,7 +31,7 @@ public class FileDownloader
             if (requests.TryPeek(out var request) && request.downloadProgress == 1)
             {
                 requests.Dequeue();
-                onComplete?.Invoke(new() { status = request.error == null ? DownloadStatus.Success : DownloadStatus.Error, error = request.url + ": " + request.error });
+                onComplete?.Invoke(new(request.error == null ? DownloadStatus.Success : DownloadStatus.Error, request.url + ": " + request.error));
             }
             if (requests.TryPeek(out request) && request.method == null)
             {

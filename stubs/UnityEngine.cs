@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using StbImageWriteSharp;
@@ -14,7 +13,7 @@ public class Object
 {
     public string name;
 
-    // Fields pointing inside the copied tree point at the copy.
+    // Fields into the copied tree point at the copy.
     public static T Instantiate<T> (T original, Transform parent) where T : Object
     {
         var map = new Dictionary<object, object>();
@@ -264,7 +263,7 @@ public class Texture2D (int width, int height, TextureFormat textureFormat, bool
 
     public byte[] EncodeToPNG ()
     {
-        var png = new MemoryStream();
+        var png = new System.IO.MemoryStream();
         new ImageWriter().WritePng(new byte[width * height * 3], width, height, ColorComponents.RedGreenBlue, png);
         return png.ToArray();
     }
@@ -281,7 +280,7 @@ public record struct Vector3 (float x, float y)
     public static Vector3 operator + (Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y);
 }
 
-public record struct Quaternion { public static Quaternion identity; }
+public struct Quaternion { public static Quaternion identity; }
 
 public record struct Color (float r, float g, float b, float a);
 
