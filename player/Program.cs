@@ -35,7 +35,7 @@ public static class Program
         }
         var button = Find<Button>(name);
         if (words[0] == "click" && button?.interactable == true) Engine.Run(button.onClick.Invoke);
-        if (words[0] == "toggle") Find<Toggle>(name).isOn ^= true;
+        if (words[0] == "toggle") Find<Toggle>(name)?.isOn ^= true;
         if (words[0] == "key") Input.down = KeyCode.Escape;
         if (words[0] == "show") Engine.objects.Where(o => o.transform.parent == null).ToList().ForEach(o => Show(o, ""));
     }
