@@ -51,7 +51,6 @@ public static class Program
             Text text => " \"" + text.text + "\"",
             Image image => (image.enabled ? "" : " off") + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00") : "") + Alpha(image.color.a),
             CanvasRenderer renderer => Alpha(renderer.GetAlpha()),
-            Toggle toggle => toggle.isOn ? " [x]" : " [ ]",
             Animator animator when animator.state != null => " (" + animator.state + ")",
             SpriteRenderer => " x " + go.transform.position.x.ToString("0.00"),
             Button => " [button]",

@@ -17,6 +17,11 @@ public class DownloadManager : MonoBehaviour
         FileDownloader.onComplete += OnDownloadComplete;
     }
 
+    private void OnDestroy()
+    {
+        FileDownloader.onComplete -= OnDownloadComplete;
+    }
+
     private void OnDownloadComplete(DownloadEvent e)
     {
         switch (e.status)
@@ -41,6 +46,8 @@ public class DownloadManager : MonoBehaviour
                 {
                     Debug.Log("ERROR: " + e.error);
                 }
+                hud.ShowDownloadProgress(false);
+                hud.ShowAudioButton(true);
                 break;
         }
     }

@@ -192,6 +192,7 @@ public static class Engine
     static void Remove (GameObject go)
     {
         foreach (Transform child in go.transform) Remove(child.gameObject);
+        foreach (var b in go.GetComponents<MonoBehaviour>()) Call(b, "OnDestroy");
         go.transform.SetParent(null);
         go.destroyed = true;
         objects.Remove(go);

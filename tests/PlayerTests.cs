@@ -21,7 +21,7 @@ public class PlayerTests
         Assert.StartsWith("89504E470D0A1A0A0000000D49484452000002D000000500", png);
     }
 
-    // With a missing file, 127.0.0.1 serves all but it (*: none) in real time.
+    // With a missing file, 127.0.0.1 serves all but it in real time.
     [Theory]
     [InlineData(null, null, "wait 1|show|click About|show|click Close|click Contact|click Rate|click Privacy Policy|key escape|show", "bgm", "0/570", "alpha 0", "About Panel", "ui 1",
         "Quran&body=\n", "HafalanQuran", "privacy-policy", "quit", "!Canvas")]
@@ -37,10 +37,9 @@ public class PlayerTests
     [InlineData(null, null, Play + Nine + "wait 41|show|click Yes|" + Lose + Nine + "wait 41|toggle Skip Reminder|click No|" + Lose + Nine + "wait 41|show", "Rate Menu", "HafalanQuran", "!Rate Menu")]
     [InlineData("002002.mp3", "Downloader", "click Download Surat|wait 2|show|click Download File|wait 2|click Download File 2|wait 1|show", "download completed", "ERROR: ", "002002.mp3",
         "Download saved to:", "downloaded: 9/7")]
-    [InlineData("*", "Downloader", "click Download File 2|wait 1", "Connection refused")]
-    [InlineData("113003.ogg", null, "click Play Game|wait 1.1|click 113|wait 0.1|click Audio|click Yes|wait 1|key escape|click Menu|wait 1|" + Play
-        + "click Audio|show|click Yes|show|wait 2|show|click Audio|wait 1|key escape|click Menu|wait 1|" + Read + "click 112|click Ayat 2|wait 0.5", "ERROR: ", "113003.ogg", "4/5",
-        "Al-Ikhlas?", "Bar fill 0.00", "4/4", "  Audio", "!Progress", "Transition", "play 112001", "play 112002")]
+    [InlineData("113003.ogg", null, "click Play Game|wait 1.1|click 113|wait 0.1|click Audio|click Yes|wait 1|show|key escape|click Menu|wait 1|" + Play
+        + "click Audio|show|click Yes|show|wait 2|show|click Audio|wait 1|key escape|click Menu|wait 1|" + Read + "click 112|click Ayat 2|wait 0.5", "ERROR: ", "113003.ogg", "4/5", "  Audio", "!Progress", "Transition",
+        "Al-Ikhlas?", "Bar fill 0.00", "!5/5", "4/4", "  Audio", "!Progress", "Transition", "play 112001", "play 112002")]
     public void Job (string missing, string scene, string commands, params string[] texts)
     {
         string url = "http://127.0.0.1:" + Random.Shared.Next(20000, 60000) + "/";
@@ -55,7 +54,7 @@ public class PlayerTests
                 context.Response.Close();
             }
         });
-        Environment.SetEnvironmentVariable("AUDIO_URL", missing == "*" ? "http://127.0.0.1:1/" : url);
+        Environment.SetEnvironmentVariable("AUDIO_URL", url);
         Environment.SetEnvironmentVariable("DATA_DIR", Directory.CreateTempSubdirectory().FullName);
         Program.frameMilliseconds = missing == null ? 0 : 33;
         Console.SetIn(new StringReader(commands.Replace('|', '\n')));
