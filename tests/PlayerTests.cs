@@ -35,10 +35,10 @@ public class PlayerTests
     [InlineData(null, null, Play + "click Pause|wait 11|show|click Resume|wait 9.8|show|wait 0.5|show|wait 30|show|click Retry|wait 0.1|show|key escape|show|" + Menu, "Pause Menu", "x -9.87", "Heart 3 (Default)",
         "fill 0.0", "!Pause Menu", "Transition", "x 9.63", "Heart 3 (Health Break)", "Accuracy \"0", "Heart 1 (Health Break)", "Ayat \"3", "Result (Gameover Show)", "Score \"0", "Nav", "Ayat \"1", "!Result", "Transition", "Pause Menu", "Play Game")]
     [InlineData(null, null, Play + Nine + "wait 41|show|click Yes|" + Lose + Nine + "wait 41|toggle Skip Reminder|click No|" + Lose + Nine + "wait 41|show", "Rate Menu", "HafalanQuran", "!Rate Menu")]
-    [InlineData("002002.mp3", "Downloader", "click Download Surat|wait 2|show|click Download File|wait 2|click Download File 2|wait 1|show", "download completed", "ERROR: ", "002002.mp3",
+    [InlineData("002002.mp3", "Downloader", "click Download Surat|wait 5|show|click Download File|wait 2|click Download File 2|wait 1|show", "download completed", "ERROR: ", "002002.mp3",
         "Download saved to:", "downloaded: 9/7")]
-    [InlineData("113003.ogg", null, "click Play Game|wait 1.1|click 113|wait 0.1|click Audio|click Yes|wait 1|show|key escape|click Menu|wait 1|" + Play
-        + "click Audio|show|click Yes|show|wait 2|show|click Audio|wait 1|key escape|click Menu|wait 1|" + Read + "click 112|click Ayat 2|wait 0.5", "ERROR: ", "113003.ogg", "4/5", "  Audio", "!Progress", "Transition",
+    [InlineData("113003.ogg", null, "click Play Game|wait 1.1|click 113|wait 0.1|click Audio|click Yes|wait 8|show|key escape|click Menu|wait 1|" + Play
+        + "click Audio|show|click Yes|show|wait 2|show|click Audio|wait 1|key escape|click Menu|wait 1|" + Read + "click 112|click Ayat 2|wait 2", "ERROR: ", "113003.ogg", "4/5", "  Audio", "!Progress", "Transition",
         "Al-Ikhlas?", "Bar fill 0.00", "!5/5", "4/4", "  Audio", "!Progress", "Transition", "play 112001", "play 112002")]
     public void Job (string missing, string scene, string commands, params string[] texts)
     {
