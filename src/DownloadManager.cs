@@ -29,7 +29,7 @@ public class DownloadManager : MonoBehaviour
             case DownloadStatus.Success:
                 downloadedAyat++;
                 print ("downloaded: " + downloadedAyat + "/" + ayatTobeDownloaded);
-                hud.UpdateProgressBar((float)downloadedAyat / (float)ayatTobeDownloaded);
+                hud.UpdateProgressBar((float)downloadedAyat / ayatTobeDownloaded);
 
                 if (downloadedAyat == ayatTobeDownloaded)
                 {

@@ -360,7 +360,7 @@ public class HUDManager : MonoBehaviour {
     }
     public void UpdateAccuracy(int correct, int total)
     {
-        float percentage = (float)correct / (float)total * 100;
+        float percentage = (float)correct / total * 100;
         currentScore = (int)percentage;
 
         accuracyT.SetText(currentScore.ToString());

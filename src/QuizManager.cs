@@ -86,7 +86,7 @@ public class QuizManager : MonoBehaviour
         }
 
         SuratData data = saver.currentData.suratDatas[suratID - 1];
-        int star = (int)((float)correct / (float)surat.ayats.Length * 100 / 20);
+        int star = (int)((float)correct / surat.ayats.Length * 100 / 20);
         if (star > data.star)
         {
             data.star = star;
