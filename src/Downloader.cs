@@ -86,14 +86,14 @@ public class Downloader : MonoBehaviour
 
     IEnumerator DoDownloadFile2(string sourceURL)
     {
-        string vidSavePath = Path.Combine(Application.persistentDataPath, "Test Folder");
-        vidSavePath = Path.Combine(vidSavePath, "surat.ogg");
-        if (!Directory.Exists(Path.GetDirectoryName(vidSavePath)))
-            Directory.CreateDirectory(Path.GetDirectoryName(vidSavePath));
+        string savePath = Path.Combine(Application.persistentDataPath, "Test Folder");
+        savePath = Path.Combine(savePath, "surat.ogg");
+        if (!Directory.Exists(Path.GetDirectoryName(savePath)))
+            Directory.CreateDirectory(Path.GetDirectoryName(savePath));
 
         UnityWebRequest uwr = new UnityWebRequest(sourceURL);
         uwr.method = "GET";
-        DownloadHandlerFile dH = new DownloadHandlerFile(vidSavePath);
+        DownloadHandlerFile dH = new DownloadHandlerFile(savePath);
         dH.removeFileOnAbort = true;
         uwr.downloadHandler = dH;
         uwr.SendWebRequest();
@@ -111,7 +111,7 @@ public class Downloader : MonoBehaviour
         else
         {
 
-            Debug.Log("Download saved to: " + vidSavePath.Replace("/", "\\") + "\r\n" + uwr.error);
+            Debug.Log("Download saved to: " + savePath.Replace("/", "\\") + "\r\n" + uwr.error);
 
 
         }
