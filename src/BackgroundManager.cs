@@ -7,10 +7,10 @@ public class BackgroundManager : MonoBehaviour {
     public void ActivateBackground (int suratOrder)
     {
         float orderAmount = 114 / backgrounds.Length;
-        int v = (int)Mathf.Ceil(suratOrder/orderAmount);
-        v--;
-        v = Mathf.Clamp(v, 0, backgrounds.Length - 1);
-        print(v);
-        Instantiate(backgrounds[v], Vector3.zero, Quaternion.identity, transform);
+        int index = (int)Mathf.Ceil(suratOrder/orderAmount);
+        index--;
+        index = Mathf.Clamp(index, 0, backgrounds.Length - 1);
+        print(index);
+        Instantiate(backgrounds[index], Vector3.zero, Quaternion.identity, transform);
     }
 }
